@@ -79,9 +79,11 @@ namespace GMStudio_Cleanup
             foreach (string r in reg)
             {
                 // A key that cannot be opened is treated as absent and skipped. The key handle
-                // returned here is not closed.
-                if (!(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(r) is null))
+                // returned here is closed before the delete.
+                var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(r);
+                if (!(key is null))
                 {
+                    key.Close();
                     Console.WriteLine("Del HKEY_CURRENT_USER\\" + r);
                     try
                     {
