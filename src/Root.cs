@@ -64,9 +64,8 @@ namespace GMStudio_Cleanup
                         // These calls keep the Visual Basic Err object in step with the caught
                         // exception, then clear it, so the loop continues with the next path.
                         ProjectData.SetProjectError(ex);
-                        var ex2 = ex;
                         Console.ForegroundColor = ConsoleColor.DarkRed;
-                        Console.WriteLine(ex2.Message);
+                        Console.WriteLine(ex.Message);
                         Console.ForegroundColor = ConsoleColor.DarkGreen;
                         Console.WriteLine("");
                         ProjectData.ClearProjectError();
@@ -95,9 +94,8 @@ namespace GMStudio_Cleanup
                     catch (Exception ex)
                     {
                         ProjectData.SetProjectError(ex);
-                        var ex2 = ex;
                         Console.ForegroundColor = ConsoleColor.DarkRed;
-                        Console.WriteLine(ex2.Message);
+                        Console.WriteLine(ex.Message);
                         Console.ForegroundColor = ConsoleColor.DarkGreen;
                         Console.WriteLine("");
                         ProjectData.ClearProjectError();
